@@ -180,10 +180,10 @@ private class CallPoint <T>
 						{
 							// A return of 0 frees the node. Any other value repeats the call that
 							// many seconds later, so callbacks return 0 or a positive delay.
-							tempCallPoint1 = callPoint1;
+							tempCallPoint1 = callPoint1.next;
 							tail.InsertPered (callPoint1);
 							callPoint1.time = 0;
-							callPoint1 = tempCallPoint1.next;
+							callPoint1 = tempCallPoint1;
 						}
 						// действие повторяется через f1
 						else
