@@ -12,7 +12,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		// How near a moving body's path must pass another body's centre to touch it.
-		public const float contact = 0.16f;
+		const float contact = 0.16f;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();

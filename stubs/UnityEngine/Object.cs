@@ -45,13 +45,13 @@ namespace UnityEngine
 		bool active = true;
 
 		// A Transform type among the components becomes the object's transform.
-		public GameObject (string name, params Type[] components)
+		public GameObject (string name, params Type[] types)
 		{
 			this.name = name;
-			Type t = Array.Find(components, c => typeof(Transform).IsAssignableFrom(c)) ?? typeof(Transform);
+			Type t = Array.Find(types, c => typeof(Transform).IsAssignableFrom(c)) ?? typeof(Transform);
 			transform = (Transform)Attach((Component)Activator.CreateInstance(t));
 			Engine.objects.Add(this);
-			foreach (Type c in components)
+			foreach (Type c in types)
 				if (c != t)
 					AddComponent(c);
 		}
@@ -80,8 +80,6 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : Component { return (T)components.Find(c => c is T); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-
-		public bool activeSelf { get { return active; } }
 
 		public void SetActive (bool value) { active = value; }
 
@@ -112,6 +110,7 @@ namespace UnityEngine
 			foreach (Component c in components)
 				g.Attach(c.Copy());
 			g.transform = g.GetComponent<Transform>();
+			g.transform.children = new List<Transform>();
 			g.transform.Adopt(parent);
 			Engine.objects.Add(g);
 			foreach (Transform child in transform.children)
@@ -142,7 +141,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
@@ -188,7 +186,6 @@ namespace UnityEngine
 
 		internal void Adopt (Transform parent)
 		{
-			children = new List<Transform>();
 			parentTransform = parent;
 			if (!(parent is null))
 				parent.children.Add(this);
@@ -204,9 +201,7 @@ namespace UnityEngine
 				Quaternion r = rotation;
 				if (!(parentTransform is null))
 					parentTransform.children.Remove(this);
-				List<Transform> own = children;
 				Adopt(value);
-				children = own;
 				position = p;
 				rotation = r;
 			}
