@@ -31,8 +31,9 @@ public class GameTests
 		Assert.Same(AutoCamPos.instance.transform, Camera.main.GetComponent<SmoothFollow>().Target);
 		Assert.Equal(1, game.currAttempt);
 		Program.Drag(100, 0);
-		Program.Frames(1);
+		Program.Frames(60);
 		Assert.Equal(ball.transform.position.x, AutoCamPos.instance.transform.position.x);
+		Assert.Equal(ball.transform.position.x, Camera.main.transform.position.x, 2);
 
 		game.SetState(0);
 		Program.Frames(2);
