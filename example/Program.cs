@@ -141,6 +141,13 @@ public static class Program
 			Engine.Frame();
 	}
 
+	// Runs frames until done, or 3000 at the most.
+	public static void FramesUntil (Func<bool> done)
+	{
+		for (int i = 0; i < 3000 && Engine.running && !done(); i++)
+			Engine.Frame();
+	}
+
 	// A drag on "PInput", as the event system reports it: down, a move, a frame, up.
 	public static void Drag (float dx, float dy)
 	{
@@ -174,8 +181,7 @@ public static class Program
 		Drag(0, swipe);
 		if (input.isWork)
 			return false;
-		for (int i = 0; i < 3000 && GameObject.Find("ScorePanel") == null && !(input.isWork && GameBihavior.instance.state == 1); i++)
-			Frames(1);
+		FramesUntil(() => GameObject.Find("ScorePanel") != null || input.isWork && GameBihavior.instance.state == 1);
 		return true;
 	}
 

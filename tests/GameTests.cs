@@ -15,12 +15,6 @@ public class GameTests
 
 	static InputBall Input () { return GameObject.Find("PInput").GetComponent<InputBall>(); }
 
-	static void FramesUntil (System.Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++)
-			Program.Frames(1);
-	}
-
 	[Fact]
 	public void StartSpawnsATexturedBallThatTheCameraFollows ()
 	{
@@ -87,14 +81,14 @@ public class GameTests
 	{
 		GameBihavior game = Game();
 		Program.Drag(0, 300);
-		FramesUntil(() => game.state == 5);
+		Program.FramesUntil(() => game.state == 5);
 		Transform camera = Camera.main.transform;
 		float way = Vector3.Distance(camera.position, game.camPos1.transform.position);
 		Program.Frames(180);
 		Assert.InRange(Vector3.Distance(camera.position, game.camPos1.transform.position), 0, way * 0.15f);
 		Program.Frames(20);
 		Assert.Equal(new[] { "10", "", "10", "10" }, Pair(0));
-		FramesUntil(() => Input().isWork);
+		Program.FramesUntil(() => Input().isWork);
 		Assert.InRange(TabloStorage.instance.transform.localPosition.x, -1, -0.5f);
 		Assert.Equal(new Vector3(0, 0.8f, -12), ZebraBihavior.instance.transform.position);
 		Assert.Equal(2, game.currAttempt);
@@ -134,12 +128,12 @@ public class GameTests
 	{
 		GameBihavior game = Game();
 		Program.Drag(-100, 300);
-		FramesUntil(() => game.state == 4);
+		Program.FramesUntil(() => game.state == 4);
 		Assert.InRange(Ball().transform.position.z, -5, 0);
 		Ball().transform.position = new Vector3(1, -2, -3);
 		Program.Frames(2);
 		Assert.Null(Ball());
-		FramesUntil(() => Input().isWork);
+		Program.FramesUntil(() => Input().isWork);
 		Assert.Equal(new[] { "-", "", "0", "0" }, Pair(0));
 	}
 
