@@ -199,11 +199,12 @@ public class GameBihavior : MonoBehaviour
 		if(curr > chempCount)
 		 {
 			PlayerPrefs.SetInt("chemp", curr);
+			chempCount = curr;
 		 }
 	}
 
 	/// <summary>
-	/// The total is stored under "chemp" only when it beats the best read in Start.
+	/// The total is stored under "chemp" only when it beats the best kept so far.
 	/// </summary>
 	public void End (int curr)
 	{
@@ -213,6 +214,7 @@ public class GameBihavior : MonoBehaviour
 		if(curr > chempCount)
 		{
 			PlayerPrefs.SetInt("chemp", curr);
+			chempCount = curr;
 		}
 		else
 		{

@@ -154,8 +154,10 @@ public class GameTests
 		GameBihavior.instance.End(250);
 		GameBihavior.instance.ReChemp(250);
 		Assert.Equal(300, PlayerPrefs.GetInt("chemp"));
-		GameBihavior.instance.ReChemp(301);
-		Assert.Equal(301, PlayerPrefs.GetInt("chemp"));
+		GameBihavior.instance.ReChemp(320);
+		Assert.Equal(320, PlayerPrefs.GetInt("chemp"));
+		GameBihavior.instance.End(310);
+		Assert.Equal(320, PlayerPrefs.GetInt("chemp"));
 	}
 
 	[Fact]
