@@ -65,13 +65,12 @@ public class BallBihavior : MonoBehaviour {
         // Offset is relative to the position at StartSdvig, so x = 100 shifts 0.3 units. x is then
         // clamped to -0.5..0.5, with y and z fixed.
         Vector3 vt = startPos + new Vector3(x * 0.003f, 0,0);
-        Vector3 fFinish = new Vector3(Mathf.Clamp(vt.x, -0.5f, 0.5f), 0.08999947f, -1.17f);
-        transform.position = fFinish;
+        transform.position = new Vector3(Mathf.Clamp(vt.x, -0.5f, 0.5f), 0.08999947f, -1.17f);
     }
 
     public void InputDirection(Vector3 dir) {
         Vector3 power = dir * 0.03f;
-        Vector3 force = new Vector3(-power.x*1f, 0, -power.y);
+        Vector3 force = new Vector3(-power.x, 0, -power.y);
         Debug.Log(force);
         // Weak or non-forward swipes are ignored and input stays on; screen y maps to -z.
         if (force.magnitude > 2f) {

@@ -125,8 +125,6 @@ public class GameBihavior : MonoBehaviour
 				if(xf < 2.5f)
 					xf = 2.5f;
 					
-				Ray _r1, _r2;
-
 				ball.rigidbody.AddForce(ball.transform.forward * (-xf * 1.5f), ForceMode.VelocityChange);
 
 				ball.GetComponent<BallBihavior>().ArrowOn();

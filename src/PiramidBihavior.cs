@@ -31,8 +31,6 @@ public class PiramidBihavior : MonoBehaviour
 
 			float f1 = Quaternion.Angle(transform.rotation, go.transform.rotation);
 
-			int atmp = GameBihavior.instance.currAttempt;
-
 			if(f1 > 40f | go.transform.position.y < -2f)
 			{
 				count ++;

@@ -70,7 +70,7 @@ public class ZebraBihavior : MonoBehaviour
 				// roll of a pair.
 				if(PiramidBihavior.instance.Count() - count == 0 ||  (attempt % 2) == 0)
 				{
-					GameObject go = (PiramidBihavior.instance).gameObject;
+					GameObject go = PiramidBihavior.instance.gameObject;
 
 					pirPos = go.transform.position;
 					pirRot = go.transform.rotation;
