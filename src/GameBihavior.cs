@@ -36,7 +36,7 @@ public class GameBihavior : MonoBehaviour
 
 	float pause;
 
-	float f1;
+	float camLerp;
 
 	int chempCount;
 
@@ -158,7 +158,7 @@ public class GameBihavior : MonoBehaviour
 				vMem = Camera.main.transform.position;
 				qMem = Camera.main.transform.rotation;
 
-				f1 = 0;
+				camLerp = 0;
 				pause = 0;
 
 				ZebraBihavior.instance.Work();
@@ -172,14 +172,14 @@ public class GameBihavior : MonoBehaviour
 		if(state == 5)
 		{
 		
-            Camera.main.transform.position = Vector3.Lerp(vMem, camPos1.transform.position, f1);
-            Camera.main.transform.rotation = Quaternion.Lerp(qMem, camPos1.transform.rotation, f1);
+            Camera.main.transform.position = Vector3.Lerp(vMem, camPos1.transform.position, camLerp);
+            Camera.main.transform.rotation = Quaternion.Lerp(qMem, camPos1.transform.rotation, camLerp);
 
 			// It takes 200 fixed steps to reach camPos1, which is 4 seconds at the default 0.02
 			// step. Past 1, Lerp clamps, so the camera stays there.
-			f1 += 0.005f;
+			camLerp += 0.005f;
 			
-			if(f1 >= 1f)
+			if(camLerp >= 1f)
 			{
 			}
 		}

@@ -29,9 +29,9 @@ public class PiramidBihavior : MonoBehaviour
 		{
 			GameObject go = transform.GetChild(i).gameObject;
 
-			float f1 = Quaternion.Angle(transform.rotation, go.transform.rotation);
+			float angle = Quaternion.Angle(transform.rotation, go.transform.rotation);
 
-			if(f1 > 40f | go.transform.position.y < -2f)
+			if(angle > 40f | go.transform.position.y < -2f)
 			{
 				count ++;
 

@@ -173,10 +173,10 @@ private class CallPoint <T>
 				{
 					if(timef >= callPoint1.time)
 					{
-						float f1 = activator (callPoint1.value);
+						float delay = activator (callPoint1.value);
 						 
 						// действие отмененно
-						if (f1 == 0)
+						if (delay == 0)
 						{
 							// A return of 0 frees the node. Any other value repeats the call that
 							// many seconds later, so callbacks return 0 or a positive delay.
@@ -185,10 +185,10 @@ private class CallPoint <T>
 							callPoint1.time = 0;
 							callPoint1 = tempCallPoint1;
 						}
-						// действие повторяется через f1
+						// действие повторяется через delay
 						else
 						{
-							callPoint1.time = timef + f1;
+							callPoint1.time = timef + delay;
 						}
 						
 					}
